@@ -1,7 +1,6 @@
 using System.IO.Compression;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.XR.WSA;
 
 public class SinWave : MonoBehaviour
 {
