@@ -18,9 +18,8 @@ public class Ship
     public const int Ground = 8, Walls = 9, Interactables = 10, TowerRange = 11, Balls = 12, Foes = 13;
 
     readonly GameObject hud;
-    readonly Dictionary<string, (GameObject control, Action<float> use)> controls =
-        new Dictionary<string, (GameObject, Action<float>)>();
-    readonly Dictionary<string, object> assets = new Dictionary<string, object>();
+    readonly Dictionary<string, (GameObject control, Action<float> use)> controls = new();
+    readonly Dictionary<string, object> assets = new();
     readonly PlayerController player;
 
     public Ship()
@@ -56,12 +55,11 @@ public class Ship
         menu.SetActive(false);
 
         var body = Make("Player");
-        Box(body, 0.5f, 1.8f, 0.5f).center = new Vector3(0f, 0.9f, 0f);
+        Box(body, 0.5f, 1.8f, 0.5f, 0.9f);
         body.AddComponent<Rigidbody>().isKinematic = true;
-        var anchor = Make("Camanchor", 0f, 1.6f, 0f, body);
-        Make("Camera", parent: anchor).AddComponent<Camera>().gameObject.AddComponent<OutlineEffect>();
         player = body.AddComponent<PlayerController>();
-        player.Camanchor = anchor.transform;
+        player.Camanchor = Make("Camanchor", 0f, 1.6f, 0f, body).transform;
+        Make("Camera", parent: player.Camanchor.gameObject).AddComponent<Camera>().gameObject.AddComponent<OutlineEffect>();
         player.hint = Text("Hint");
         var sticker = body.AddComponent<Sticker>();
         sticker.enabled = false;
@@ -70,34 +68,27 @@ public class Ship
         sticker.sticker = new[] { "StickerStar", "StickerHeart" }
             .Select(name => Make(name, prefab: true).AddComponent<SpriteRenderer>().transform).ToArray();
 
-        var start = Make("StartArea", 0f, 1f, 0f);
-        Box(start, 6f, 2f, 6f).isTrigger = true;
-        var tutorial = start.AddComponent<Tutorial>();
+        var tutorial = Box(Make("StartArea", 0f, 1f, 0f), 6f, 2f, 6f, trigger: true).gameObject.AddComponent<Tutorial>();
         tutorial.Tutorialmessage = Text("TutorialText");
 
         Make("Inventory").AddComponent<InventoryLogic>();
         var quests = Make("QuestManager").AddComponent<QuestManager>();
         quests.tut = tutorial;
-        quests.laptop = Item("Laptop", "Louise's broken laptop.");
-        quests.Lemon = Item("Lemon", "A lemon.");
-        quests.Iron = Item("Iron", "A soldering iron.");
-        quests.Duck = Item("Duck", "A rubber duck.");
-        quests.Compass = Item("Compass", "Lee's compass.");
-        quests.twigQuest = Item("TwigQuest", "Find Twig and get his interview.");
-        quests.dudeQuest = Item("ReneQuest", "Find Réne and get his interview.");
-        quests.LeeQuest = Item("LeeQuest", "Find Lee and get their interview.");
-        quests.louiseQuest = Item("LouiseQuest", "Find Louise and get her interview.");
-        quests.Prepquest = Item("Preparation", "Calibrate the antenna and get everyone's interview.");
-        quests.twigQuestcheckmark = Make("TwigCheckmark", parent: hud);
-        quests.dudeQuestcheckmark = Make("ReneCheckmark", parent: hud);
-        quests.LeeQuestcheckmark = Make("LeeCheckmark", parent: hud);
-        quests.LouiseQuestcheckmark = Make("LouiseCheckmark", parent: hud);
-        quests.Prepcheckmark = Make("PrepCheckmark", parent: hud);
-        foreach (GameObject checkmark in new[] { quests.twigQuestcheckmark, quests.dudeQuestcheckmark,
-                     quests.LeeQuestcheckmark, quests.LouiseQuestcheckmark, quests.Prepcheckmark })
-        {
-            checkmark.SetActive(false);
-        }
+        quests.laptop = Item("Laptop");
+        quests.Lemon = Item("Lemon");
+        quests.Iron = Item("Iron");
+        quests.Duck = Item("Duck");
+        quests.Compass = Item("Compass");
+        quests.twigQuest = Item("TwigQuest");
+        quests.dudeQuest = Item("ReneQuest");
+        quests.LeeQuest = Item("LeeQuest");
+        quests.louiseQuest = Item("LouiseQuest");
+        quests.Prepquest = Item("Preparation");
+        quests.twigQuestcheckmark = Hidden("TwigCheckmark", hud);
+        quests.dudeQuestcheckmark = Hidden("ReneCheckmark", hud);
+        quests.LeeQuestcheckmark = Hidden("LeeCheckmark", hud);
+        quests.LouiseQuestcheckmark = Hidden("LouiseCheckmark", hud);
+        quests.Prepcheckmark = Hidden("PrepCheckmark", hud);
         quests.NavigationquestInteractible = Usable(Make("NavigationMap", -6f, 1.2f, 4f), "Plot the route on the map").gameObject;
         quests.Endtrigger = Usable(Make("RecordingBooth", 0f, 1f, -8f), "Start the broadcast").gameObject;
 
@@ -109,16 +100,16 @@ public class Ship
         minigame.Camanchor = Make("MinigameView", 0f, 0.3f, -0.8f, antenna).transform;
         minigame.masterwave = Wave("MasterWave", antenna);
         minigame.modulatorwave = Wave("ModulatorWave", antenna);
-        minigame.Turner1 = Knob("Knob1", 0.2f, antenna);
-        minigame.Turner2 = Knob("Knob2", 0.3f, antenna);
+        minigame.Turner1 = Make("Knob1", -0.2f, -0.3f, 0f, antenna).AddComponent<Pseudobutton>();
+        minigame.Turner2 = Make("Knob2", 0.2f, -0.3f, 0f, antenna).AddComponent<Pseudobutton>();
+        minigame.Turner1.value = 0.2f;
+        minigame.Turner2.value = 0.3f;
         minigame.winmaterial = new Material("Win");
 
         var sea = Make("Sea", 0f, -3f, 0f).AddComponent<MeshFilter>().gameObject.AddComponent<Water>();
         sea.a = sea.b = sea.c = 1f;
         Box(Make("Wall", -4f, 1.5f, 0f, layer: Walls), 0.2f, 3f, 6f);
-        var lamp = Make("Lamp", 2f, 2.5f, 2f);
-        lamp.AddComponent<MeshRenderer>();
-        lamp.AddComponent<Outline>();
+        Make("Lamp", 2f, 2.5f, 2f).AddComponent<MeshRenderer>().gameObject.AddComponent<Outline>();
 
         var bigRedButton = Usable(Make("BigRedButton", 4f, 1f, -4f, layer: Interactables), "Push the big red button").gameObject;
         bigRedButton.AddComponent<AudioSource>().clip = new AudioClip("horn1");
@@ -128,21 +119,19 @@ public class Ship
         redButton.Button_pressed = Make("ButtonPressed", 0f, 0.15f, 0f, bigRedButton).transform;
         redButton.horn2 = new AudioClip("horn2");
         redButton.horn3 = new AudioClip("horn3");
-        redButton.once = Make("Confetti", 4f, 3f, -4f);
-        redButton.once.SetActive(false);
+        redButton.once = Hidden("Confetti");
         var nugget = Make("Nugget", prefab: true);
         nugget.AddComponent<MeshRenderer>();
         var nuggetBody = nugget.AddComponent<Rigidbody>();
         redButton.Spawners = new[] { 3f, 5f }.Select((x, i) =>
         {
-            var spawner = Make("NuggetSpawner" + (i + 1), x, 4f, -6f);
-            var spawning = spawner.AddComponent<Spawner>();
-            spawning.limit = 10;
-            spawning.warmup = 1f;
-            spawning.prefab = nuggetBody;
-            spawning.mats = new[] { new Material("Gold"), new Material("Silver") };
-            spawner.SetActive(false);
-            return spawner;
+            var spawner = Make("NuggetSpawner" + (i + 1), x, 4f, -6f).AddComponent<Spawner>();
+            spawner.limit = 10;
+            spawner.warmup = 1f;
+            spawner.prefab = nuggetBody;
+            spawner.mats = new[] { new Material("Gold"), new Material("Silver") };
+            spawner.gameObject.SetActive(false);
+            return spawner.gameObject;
         }).ToArray();
 
         BuildTowerDefence();
@@ -164,15 +153,13 @@ public class Ship
         builder.lmask = 1 << Ground;
         builder.testmask = 1 << Interactables;
         builder.virtualTower = Make("GhostTower").transform;
-        Make("GhostTowerModel", parent: builder.virtualTower.gameObject).AddComponent<MeshRenderer>().sharedMaterial =
-            new Material("Ghost");
         builder.virtualIceTower = Make("GhostIceTower").transform;
-        Make("GhostIceTowerModel", parent: builder.virtualIceTower.gameObject).AddComponent<MeshRenderer>();
+        foreach (Transform ghost in new[] { builder.virtualTower, builder.virtualIceTower })
+        {
+            Make(ghost.name + "Model", parent: ghost.gameObject).AddComponent<MeshRenderer>().sharedMaterial = new Material("Ghost");
+        }
 
-        var ball = Make("Ball", prefab: true, layer: Balls);
-        Box(ball, 0.2f, 0.2f, 0.2f);
-        ball.AddComponent<MeshRenderer>();
-        var ballBody = ball.AddComponent<Rigidbody>();
+        var ballBody = Box(Make("Ball", prefab: true, layer: Balls), 0.2f, 0.2f, 0.2f).gameObject.AddComponent<Rigidbody>();
         var upgraded = Tower("UpgradedTower", "Upgraded tower", ballBody, 1.5f, null);
         builder.TowerPrefab = Tower("Tower", "Upgrade the tower for 4 coins", ballBody, 3f, upgraded);
         builder.IceTowerPrefab = Tower("IceTower", "Ice tower", ballBody, 2f, null);
@@ -180,19 +167,14 @@ public class Ship
         Shop("NormalShop", 27f, TDShop.Towertype.NORMAL, "Buy a tower for 1 coin");
         Shop("IceShop", 29f, TDShop.Towertype.ICE, "Buy an ice tower for 3 coins");
 
-        var foe = Make("Foe", prefab: true, layer: Foes);
-        var foeBox = Box(foe, 0.8f, 1f, 0.8f);
-        foeBox.center = new Vector3(0f, 0.5f, 0f);
-        foeBox.isTrigger = true;
+        var foe = Box(Make("Foe", prefab: true, layer: Foes), 0.8f, 1f, 0.8f, 0.5f, true).gameObject;
         foe.AddComponent<Rigidbody>().isKinematic = true;
-        foe.AddComponent<MeshRenderer>();
 
         var portal = Make("Portal", 30f, 1f, 8f, layer: Interactables);
         Usable(portal, "Switch on the portal");
         portal.AddComponent<AudioSource>();
         var gate = portal.AddComponent<TDPortal>();
-        gate.Screen = Make("PortalScreen", 0f, 0.5f, 0f, portal);
-        gate.Screen.SetActive(false);
+        gate.Screen = Hidden("PortalScreen", portal);
         gate.CreeperPrefab = foe.AddComponent<Foe>();
         gate.Waypoints = new[] { Make("Waypoint1", 33f, 0f, 6f), Make("Waypoint2", 33f, 0f, -6f), Make("Waypoint3", 27f, 0f, -8f) }
             .Select(waypoint => waypoint.transform).ToArray();
@@ -204,14 +186,8 @@ public class Ship
 
     Transform Tower(string name, string description, Rigidbody ball, float secondsPerShot, Transform upgraded)
     {
-        var tower = Make(name, prefab: true, layer: Interactables);
-        Box(tower, 0.6f, 1.5f, 0.6f).center = new Vector3(0f, 0.75f, 0f);
-        tower.AddComponent<MeshRenderer>();
-        var range = Make("Range", parent: tower, layer: TowerRange);
-        var rangeBox = Box(range, 8f, 2f, 8f);
-        rangeBox.center = new Vector3(0f, 1f, 0f);
-        rangeBox.isTrigger = true;
-        var logic = range.AddComponent<TDTowerLogic>();
+        var tower = Box(Make(name, prefab: true, layer: Interactables), 0.6f, 1.5f, 0.6f, 0.75f).gameObject;
+        var logic = Box(Make("Range", parent: tower, layer: TowerRange), 8f, 2f, 8f, 1f, true).gameObject.AddComponent<TDTowerLogic>();
         logic.inter = Usable(tower, description);
         logic.Ball = ball;
         logic.Enemies = 1 << Foes;
@@ -240,10 +216,19 @@ public class Ship
         return made;
     }
 
-    static BoxCollider Box(GameObject on, float x, float y, float z)
+    static GameObject Hidden(string name, GameObject parent = null)
+    {
+        var hidden = Make(name, parent: parent);
+        hidden.SetActive(false);
+        return hidden;
+    }
+
+    static BoxCollider Box(GameObject on, float x, float y, float z, float centreY = 0f, bool trigger = false)
     {
         var box = on.AddComponent<BoxCollider>();
         box.size = new Vector3(x, y, z);
+        box.center = new Vector3(0f, centreY, 0f);
+        box.isTrigger = trigger;
         return box;
     }
 
@@ -273,11 +258,10 @@ public class Ship
         return slider;
     }
 
-    InventoryItem Item(string name, string description)
+    InventoryItem Item(string name)
     {
         var item = ScriptableObject.CreateInstance<InventoryItem>();
         item.name = item.ItemName = name;
-        item.Description = description;
         assets[name] = item;
         return item;
     }
@@ -287,13 +271,6 @@ public class Ship
         var wave = Make(name, 0f, 0.2f, 0f, antenna);
         wave.AddComponent<LineRenderer>().sharedMaterial = new Material("Wave");
         return wave.AddComponent<SinWave>();
-    }
-
-    static Pseudobutton Knob(string name, float value, GameObject antenna)
-    {
-        var knob = Make(name, name == "Knob1" ? -0.2f : 0.2f, -0.3f, 0f, antenna).AddComponent<Pseudobutton>();
-        knob.value = value;
-        return knob;
     }
 
     public GameObject Find(string name) => Engine.SceneObjects().FirstOrDefault(found => found.name == name);
@@ -328,11 +305,7 @@ public class Ship
                 Engine.Run(Number(words[1]));
                 return true;
             case "walk":
-                Input.SetAxis("Horizontal", Number(words[1]));
-                Input.SetAxis("Vertical", Number(words[2]));
-                Engine.Run(Number(words[3]));
-                Input.SetAxis("Horizontal", 0f);
-                Input.SetAxis("Vertical", 0f);
+                Hold("Horizontal", "Vertical", Number(words[1]), Number(words[2]), Number(words[3]));
                 return true;
             case "show" when words.Length == 1:
                 foreach (GameObject found in Engine.SceneObjects())
@@ -347,11 +320,7 @@ public class Ship
                 Input.PressKey(key);
                 break;
             case "mouse":
-                Input.SetAxis("Mouse X", Number(words[1]));
-                Input.SetAxis("Mouse Y", Number(words[2]));
-                Engine.Frame();
-                Input.SetAxis("Mouse X", 0f);
-                Input.SetAxis("Mouse Y", 0f);
+                Hold("Mouse X", "Mouse Y", Number(words[1]), Number(words[2]), Time.deltaTime);
                 return true;
             case "face" when named != null:
                 Face(named);
@@ -384,6 +353,15 @@ public class Ship
         return true;
     }
 
+    static void Hold(string axisX, string axisY, float x, float y, float seconds)
+    {
+        Input.SetAxis(axisX, x);
+        Input.SetAxis(axisY, y);
+        Engine.Run(seconds);
+        Input.SetAxis(axisX, 0f);
+        Input.SetAxis(axisY, 0f);
+    }
+
     static float Number(string word) => float.Parse(word, System.Globalization.CultureInfo.InvariantCulture);
 
     /// <summary>
@@ -412,7 +390,7 @@ public class Ship
     {
         if (found != null)
         {
-            Console.WriteLine($"{found.name}: {(found.activeInHierarchy ? "active" : "inactive")}, layer {found.layer}");
+            Console.WriteLine($"{found.name}: {(found.activeInHierarchy ? "active" : "inactive")}, layer {found.layer}, at {found.transform.position}");
             foreach (Component component in found.GetComponents<Component>())
             {
                 Console.WriteLine($"  {component.GetType().Name}: {Fields(component)}");
@@ -420,8 +398,7 @@ public class Ship
         }
         else if (assets.TryGetValue(name, out object asset))
         {
-            string held = asset is InventoryItem ? $", held {InventoryLogic.instance.items.Count(item => item == asset)}" : "";
-            Console.WriteLine($"{name}: {Fields(asset)}{held}");
+            Console.WriteLine($"{name}: {Fields(asset)}");
         }
         else if (Enum.TryParse(name, out PublicEnums.DialogFlag flag) && Enum.IsDefined(flag))
         {
@@ -435,12 +412,8 @@ public class Ship
 
     static string Fields(object target)
     {
-        Type type = target.GetType();
-        var values = type.GetFields(BindingFlags.Public | BindingFlags.Instance)
-            .Select(field => (field.Name, field.GetValue(target)))
-            .Concat(type.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)
-                .Where(property => property.GetIndexParameters().Length == 0)
-                .Select(property => (property.Name, property.GetValue(target))));
+        var values = target.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)
+            .Select(field => (field.Name, field.GetValue(target)));
         if (target is Behaviour behaviour)
         {
             values = values.Append(("enabled", behaviour.enabled));

@@ -66,7 +66,7 @@ namespace UnityEngine.Rendering.PostProcessing
 
     public class PostProcessProfile : ScriptableObject
     {
-        public List<PostProcessEffectSettings> settings = new List<PostProcessEffectSettings>();
+        public List<PostProcessEffectSettings> settings = new();
 
         /// <summary>The profile's settings of that kind, or null where it has none.</summary>
         public T GetSetting<T>() where T : PostProcessEffectSettings => settings.OfType<T>().FirstOrDefault();
@@ -92,7 +92,7 @@ namespace DG.Tweening
     /// <summary>Moves its target over its duration as frames pass, then calls OnComplete once.</summary>
     public class Tween
     {
-        internal static readonly List<Tween> running = new List<Tween>();
+        internal static readonly List<Tween> running = new();
         readonly float duration;
         readonly Action<float> apply;
         float elapsed;

@@ -7,7 +7,7 @@ namespace cakeslice
 {
     public class OutlineEffect : MonoBehaviour
     {
-        public List<Outline> outlines = new List<Outline>();
+        public List<Outline> outlines = new();
 
         public void AddOutline(Outline outline)
         {
