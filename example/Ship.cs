@@ -211,7 +211,7 @@ public class Ship
         int layer = 0, bool prefab = false)
     {
         var made = new GameObject(name) { layer = layer, isPrefab = prefab };
-        made.transform.SetParent(parent?.transform, false);
+        made.transform.SetParent(parent?.transform);
         made.transform.localPosition = new Vector3(x, y, z);
         return made;
     }

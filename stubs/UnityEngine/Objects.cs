@@ -143,7 +143,7 @@ public class GameObject : Object
     internal GameObject Clone(Transform parent, Dictionary<Object, Object> map)
     {
         var copy = new GameObject(name) { layer = layer, activeSelf = parent == null || activeSelf };
-        copy.transform.SetParent(parent, false);
+        copy.transform.SetParent(parent);
         map[this] = copy;
         map[transform] = copy.transform;
         foreach (Component component in components.Where(component => component != transform))
@@ -260,18 +260,16 @@ public class Transform : Component
 
     public Transform parent { get; private set; }
 
-    public void SetParent(Transform newParent, bool worldPositionStays)
+    /// <summary>Moves this transform under the new parent, keeping its place in the world, as Unity does.</summary>
+    public void SetParent(Transform newParent)
     {
         Vector3 worldPosition = position;
         Quaternion worldRotation = rotation;
         parent?.children.Remove(this);
         parent = newParent;
         parent?.children.Add(this);
-        if (worldPositionStays)
-        {
-            position = worldPosition;
-            rotation = worldRotation;
-        }
+        position = worldPosition;
+        rotation = worldRotation;
     }
 
     public Vector3 position

@@ -84,7 +84,7 @@ public static class Physics
                 if (enter > near) (near, face) = (enter, axis);
                 far = MathF.Min(far, leave);
             }
-            if (face < 0 || near > far || (nearest != null && near >= hitInfo.distance)) continue;
+            if (face < 0 || near > far) continue;
             Vector3 normal = Vector3.zero;
             normal[face] = -MathF.Sign(ray[face]);
             hitInfo = new RaycastHit { point = origin + ray * near, normal = normal, distance = near, collider = box };
