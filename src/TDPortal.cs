@@ -38,9 +38,8 @@ public class TDPortal : MonoBehaviour
 
     private void FixedUpdate()
     {
-        // A wave lasts 60 seconds after currentwavestartedAt. The >10 check stays false until
-        // Activate sets a start time, assuming Activate runs after ten seconds of play.
-        if (currentwavestartedAt + 60 < Time.time && currentwavestartedAt>10)
+        // A wave lasts 60 seconds after currentwavestartedAt, which Activate sets.
+        if (currentwavestartedAt + 60 < Time.time && active)
         {
             
             // The reward grows with the wave: wave 0 pays 0 coins, wave 1 pays 5, wave 2 pays 10.

@@ -100,7 +100,7 @@ public class TDactor : MonoBehaviour
 
                 // Placement is allowed only if no testmask collider is inside a 0.8×1×0.8 box
                 // standing on the hit point. The surface must also be within 15 degrees of flat.
-                legitBuildingplace = !Physics.CheckBox(hit.point + new Vector3(0f, 1f, 0f), new Vector3(0.4f, 0.5f, 0.4f), new Quaternion(), testmask);
+                legitBuildingplace = !Physics.CheckBox(hit.point + new Vector3(0f, 0.5f, 0f), new Vector3(0.4f, 0.5f, 0.4f), new Quaternion(), testmask);
                 legitBuildingplace = legitBuildingplace && Vector3.Angle(hit.normal, Vector3.up) < 15f;
 
 

@@ -25,6 +25,7 @@ public class Water : MonoBehaviour {
 		MeshFilter meshFilter = GetComponent<MeshFilter>();
 		//Create a new mesh
 		m_mesh = new Mesh();
+		m_mesh.indexFormat = UnityEngine.Rendering.IndexFormat.UInt32;
 
         //Define mesh vertices and initialize a list of normals
         Vector3[] vertices = new Vector3[m_size * m_size * 6];

@@ -43,7 +43,7 @@ public class TowerDefenceTests : ShipTest
     {
         WithoutSea();
         var waveText = Get<TextMeshProUGUI>("WaveText");
-        Do("wait 10", "face Portal", "key E", "wait 60.1");
+        Do("face Portal", "key E", "wait 60.1");
         Assert.Equal("Congratulations you Beat Wave #0!", waveText.text);
         Assert.Equal(5, Coins);
         int spawned = Spawned();

@@ -79,13 +79,26 @@ public class MeshFilter : Component
     public Mesh mesh;
 }
 
-/// <summary>Keeps the arrays it is given; like Unity it hands out copies of them.</summary>
+/// <summary>
+/// Keeps the arrays it is given; like Unity it hands out copies of them, and with 16-bit indices it
+/// refuses more than 65535 vertices.
+/// </summary>
 public class Mesh : Object
 {
     Vector3[] vertexArray = new Vector3[0], normalArray = new Vector3[0];
     int[] triangleArray = new int[0];
 
-    public Vector3[] vertices { get => (Vector3[])vertexArray.Clone(); set => vertexArray = value; }
+    public Rendering.IndexFormat indexFormat;
+
+    public Vector3[] vertices
+    {
+        get => (Vector3[])vertexArray.Clone();
+        set
+        {
+            if (indexFormat == Rendering.IndexFormat.UInt16 && value.Length > 65535) Debug.Log("Mesh.vertices is too large for 16-bit indices");
+            else vertexArray = value;
+        }
+    }
     public Vector3[] normals { get => (Vector3[])normalArray.Clone(); set => normalArray = value; }
     public int[] triangles { get => (int[])triangleArray.Clone(); set => triangleArray = value; }
 
