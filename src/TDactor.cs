@@ -152,14 +152,14 @@ public class TDactor : MonoBehaviour
               
                 if (myBuildmode == Buildmode.NORMAL && T1Count > 0)
                 {
-                    Transform tower = Instantiate(TowerPrefab, virtualTower.position, virtualTower.rotation);
+                    Instantiate(TowerPrefab, virtualTower.position, virtualTower.rotation);
                     T1Count--;
                   
 
                 }
                 else if (myBuildmode == Buildmode.ICE && T2Count > 0)
                 {
-                    Transform tower = Instantiate(IceTowerPrefab, virtualIceTower.position, virtualIceTower.rotation);
+                    Instantiate(IceTowerPrefab, virtualIceTower.position, virtualIceTower.rotation);
                     T2Count--;
                 }
             }
